@@ -307,6 +307,7 @@ namespace Calrevel
             //world textures
             gameHookTexture = Content.Load<Texture2D>("Art/Hook");
             ropeTexture = Content.Load<Texture2D>("Art/phRopeElement");
+            Man.chordTexture = ropeTexture;
             Texture2D switchTexture = Content.Load<Texture2D>("Art/Switch");
             flapBarTexture = Content.Load<Texture2D>("Art/FlapBar");
             flapBar2 = Content.Load<Texture2D>("Art/FlapBar_2");
@@ -328,7 +329,7 @@ namespace Calrevel
             parallaxScroller.layerList.Add(new ParallaxLayer(forest1, 0.5f, 0.9f));
             parallaxScroller.layerList.Add(new ParallaxLayer(forest2, 0.65f, 0.8f));
             parallaxScroller.layerList.Add(new ParallaxLayer(Content.Load<Texture2D>("Art/Backgrounds/Background_3"), 0.8f, 0.7f));
-            cage = Content.Load<Texture2D>("ARt/Backgrounds/Cage");
+            cage = Content.Load<Texture2D>("Art/Backgrounds/Cage");
 
             //music
             music.forestSongs.Add(Content.Load<Song>("Music/ForestPlatform"));
@@ -482,7 +483,7 @@ namespace Calrevel
 
         private void LoadLevelFromFile(string filename)
         {
-            StreamReader reader = new StreamReader("Content\\Levels\\" + filename);
+            StreamReader reader = new StreamReader(TitleContainer.OpenStream("Content/Levels/" + filename));
             string line;
             int switchOffset = gameSwitches.Count;
             int hookSwitchOffset = gameHookSwitches.Count;

@@ -11,6 +11,7 @@ namespace Calrevel
 {
     abstract class Human : Character
     {
+        public const int WIDTH = 48;
         protected Vector2 extents = new Vector2(48);
         public Vector2 pos, vel, acc;
         public List<BoundingBox> edges;

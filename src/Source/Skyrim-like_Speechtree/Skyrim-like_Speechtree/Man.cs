@@ -49,6 +49,7 @@ namespace Calrevel
         public SoundEffect grapplingHookFinal;
         public SoundEffect jumpingSound;
         public SoundEffect carryInitiated;
+        public static Texture2D chordTexture;
         
 
 
