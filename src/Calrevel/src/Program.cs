@@ -10,6 +10,7 @@ namespace Calrevel
         {
             using (Game1 game = new Game1())
             {
+                VirtualGamePads.Attach();
                 game.Run();
             }
         }
