@@ -23,9 +23,9 @@ namespace Calrevel.Tests
             game.RunOneFrame();
         }
 
+        //the game stays until the test run ends: disposing it would close OpenAL for the tests that follow
         public void Dispose()
         {
-            game.Dispose();
             if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
         }
 
@@ -103,6 +103,11 @@ namespace Calrevel.Tests
         public void ToMenu()
         {
             Restart();
+            SelectPlayers();
+        }
+
+        public void SelectPlayers()
+        {
             Set("initializationTime", 3000L);
             Frames(1);
             Press(1, Buttons.Start);
