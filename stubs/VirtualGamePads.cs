@@ -80,9 +80,10 @@ namespace Calrevel
             {
                 SDL_JoystickSetVirtualButton(joystick, i, (byte)(Array.IndexOf(held, buttonOrder[i]) >= 0 ? 1 : 0));
             }
+            //SDL maps the whole axis range onto a trigger's travel: the triggers rest at the axis' minimum
             for (int axis = 0; axis < 6; axis++)
             {
-                SDL_JoystickSetVirtualAxis(joystick, axis, 0);
+                SDL_JoystickSetVirtualAxis(joystick, axis, axis < 4 ? (short)0 : short.MinValue);
             }
             foreach (Buttons b in held)
             {

@@ -102,7 +102,7 @@ namespace Calrevel
                     {
                         currentFrame++;
                     }
-                    if (currentFrame == frameList.Count - 1)
+                    else if (currentFrame == frameList.Count - 1)
                     {
                         currentFrame = 0;
                     }
