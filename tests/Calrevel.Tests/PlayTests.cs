@@ -49,6 +49,24 @@ namespace Calrevel.Tests
         }
 
         [Fact]
+        public void HookSwitchMovesItsTerrainWhileTheRopeIsDrawn()
+        {
+            session.ToPlay();
+            Place(1276, 1600);
+            session.Frames(2);
+            MovingTerrain square = session.Get<List<HookSwitch>>("gameHookSwitches")[0].mTerrainList[0];
+            session.Hold(1, Buttons.RightTrigger);
+            session.Frames(20);
+            Assert.True(session.Man.hookFound);
+            Assert.True(square.t.pos.Y < 450);
+
+            session.Hold(1);
+            session.Frames(80);
+            Assert.False(session.Man.hookFound);
+            Assert.InRange(square.t.pos.Y, 459, 461);
+        }
+
+        [Fact]
         public void ContinuePointActivatesSavesLoadsAheadAndTakesBothBack()
         {
             session.ToPlay();
@@ -64,6 +82,11 @@ namespace Calrevel.Tests
             session.Press(2, Buttons.Back);
             Assert.InRange(session.Man.pos.X, 1529, 1531);
             Assert.InRange(session.Woman.pos.X, 1589, 1591);
+
+            Place(300, 400, 7100);
+            session.Frames(1);
+            Assert.InRange(session.Man.pos.X, 1529, 1531);
+            Assert.InRange(session.Woman.pos.Y, 549, 560);
 
             Place(19200, 19250);
             session.Frames(3);
