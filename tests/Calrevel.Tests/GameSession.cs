@@ -67,6 +67,16 @@ namespace Calrevel.Tests
             }
         }
 
+        // Whether the game has asked its platform to quit; the request is withdrawn so that the session goes on.
+        public bool TakeExit()
+        {
+            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+            FieldInfo exiting = platform.GetType().GetField("_isExiting", BindingFlags.NonPublic | BindingFlags.Instance);
+            bool asked = (int)exiting.GetValue(platform) > 0;
+            exiting.SetValue(platform, 0);
+            return asked;
+        }
+
         public void Hold(int pad, params Buttons[] buttons)
         {
             VirtualGamePads.Hold(pad, buttons);

@@ -54,6 +54,14 @@ namespace Calrevel.Tests
             session.Press(1, Buttons.DPadDown);
             session.Press(1, Buttons.A);
             Assert.Equal("Playing", session.State);
+
+            session.ToMenu();
+            Assert.False(session.TakeExit());
+            session.Press(1, Buttons.DPadDown);
+            session.Press(1, Buttons.DPadDown);
+            session.Press(1, Buttons.DPadDown);
+            session.Press(1, Buttons.A);
+            Assert.True(session.TakeExit());
         }
 
         [Fact]

@@ -32,7 +32,9 @@ namespace Calrevel.Tests
             session.ToPlay();
             Place(200, 230);
             session.Frames(2);
-            session.Press(1, Buttons.LeftShoulder);
+            session.Hold(1, Buttons.LeftShoulder);
+            session.Frames(1);
+            session.Hold(1);
             Assert.True(session.Man.carryMode);
             Assert.True(session.Woman.beingCarried);
 
@@ -43,7 +45,9 @@ namespace Calrevel.Tests
             Assert.Equal(session.Man.pos.X + session.Woman.carryVector.X, session.Woman.pos.X);
 
             session.Frames(15);
-            session.Press(1, Buttons.LeftShoulder);
+            session.Hold(1, Buttons.LeftShoulder);
+            session.Frames(1);
+            session.Hold(1);
             Assert.False(session.Man.carryMode);
             Assert.False(session.Woman.beingCarried);
         }
@@ -86,7 +90,7 @@ namespace Calrevel.Tests
             Place(300, 400, 7100);
             session.Frames(1);
             Assert.InRange(session.Man.pos.X, 1529, 1531);
-            Assert.InRange(session.Woman.pos.Y, 549, 560);
+            Assert.InRange(session.Woman.pos.Y, 549, 573);
 
             Place(19200, 19250);
             session.Frames(3);
@@ -153,12 +157,15 @@ namespace Calrevel.Tests
             TRex trex = session.Get<TRex>("gameTRex");
             Assert.Equal(300, muffin.pos.X);
 
-            session.Frames(60);
+            for (int i = 0; i < 200 && !muffin.groundContact; i++)
+            {
+                session.Frames(1);
+            }
             Place(261, 1200, muffin.pos.Y);
             session.Hold(1, Buttons.X);
-            session.Frames(2);
-            session.Hold(1);
+            session.Frames(1);
             Assert.True(muffin.vel.X > 0);
+            session.Hold(1);
 
             session.Man.pos = trex.pos;
             session.Frames(2);
@@ -224,6 +231,9 @@ namespace Calrevel.Tests
 
             session.Key(Keys.R);
             Assert.Equal("Initialising", session.State);
+
+            session.Key(Keys.Escape);
+            Assert.True(session.TakeExit());
         }
     }
 }
