@@ -39,6 +39,27 @@ namespace Calrevel.Tests
         }
 
         [Fact]
+        public void StepLiftsTheManWhileHeWalksOverIt()
+        {
+            Rig rig = new Rig(new Vector2(100, 572), new Vector2(2000, 0));
+            rig.terrain.Add(new CustomTerrain(new Vector2(0, 620), new Vector2(1000, 100), null));
+            Step step = new Step(new Vector2(200, 600), new Vector2(96, 20), null);
+            rig.man.stepList.Add(step);
+
+            while (rig.man.pos.X < 220)
+            {
+                rig.Step(Rig.Pad(Buttons.DPadRight), none);
+            }
+            Assert.InRange(rig.man.pos.Y, 558, 559);
+            Assert.True(rig.man.stepContact && step.active);
+
+            rig.Step(Rig.Pad(Buttons.DPadRight), none, 40);
+            Assert.True(rig.man.pos.X > 300);
+            Assert.InRange(rig.man.pos.Y, 572, 573);
+            Assert.False(rig.man.stepContact);
+        }
+
+        [Fact]
         public void HookCatchesSwingsAndFlingsTheMan()
         {
             Rig rig = new Rig(new Vector2(376, 450), new Vector2(2000, 0));
