@@ -157,22 +157,54 @@ namespace Calrevel.Tests
             TRex trex = session.Get<TRex>("gameTRex");
             Assert.Equal(300, muffin.pos.X);
 
-            for (int i = 0; i < 200 && !muffin.groundContact; i++)
+            // The muffin comes down onto its ledge while the T-Rex walks to the far end, and the man jumps up beside it.
+            for (int i = 0; i < 400 && trex.pos.X < 1050; i++)
             {
                 session.Frames(1);
             }
-            Place(261, 1200, muffin.pos.Y);
-            session.Hold(1, Buttons.X);
-            session.Frames(1);
-            Assert.True(muffin.vel.X > 0);
+            Assert.Equal(472, muffin.pos.Y);
+            Place(420, 1200);
+            session.Frames(2);
+            session.Hold(1, Buttons.DPadLeft, Buttons.A);
+            for (int i = 0; i < 60 && session.Man.pos.X > 340; i++)
+            {
+                session.Frames(1);
+            }
             session.Hold(1);
+            session.Frames(30);
+            Assert.InRange(session.Man.pos.Y, 472, 473);
+
+            // The T-Rex walks back under them both.
+            for (int i = 0; i < 400 && trex.pos.X > 200; i++)
+            {
+                session.Frames(1);
+            }
+            Assert.Equal(200, trex.pos.X);
+            Assert.Equal(472, muffin.pos.Y);
+            Assert.Equal(0, session.Get<int>("bossScreen"));
+
+            // X pushes the muffin off the ledge into his way, and he eats it.
+            session.Hold(1, Buttons.X);
+            for (int i = 0; i < 100 && muffin.pos.Y == 472; i++)
+            {
+                session.Frames(1);
+            }
+            session.Hold(1);
+            Assert.True(muffin.pos.X > 400);
+            for (int i = 0; i < 400 && session.Get<int>("bossScreen") == 0; i++)
+            {
+                session.Frames(1);
+            }
+            Assert.Equal(1, session.Get<int>("bossScreen"));
+            session.Set("transitionCount", 0L);
+            session.Frames(2);
 
             session.Man.pos = trex.pos;
             session.Frames(2);
             Assert.Equal(130, session.Man.pos.X);
             Assert.True(session.Man.pos.Y < 100);
 
-            for (int screen = 1; screen <= 3; screen++)
+            for (int screen = 2; screen <= 3; screen++)
             {
                 muffin.pos = trex.pos;
                 session.Frames(2);

@@ -63,6 +63,7 @@ namespace Calrevel.Tests
             Assert.Equal(new Vector2(560, 450), Assert.IsType<SmallSquare>(terrain[1]).pos);
             Assert.Equal(new Vector2(2350, 300), Assert.IsType<SmallVertPlat>(terrain[2]).pos);
             Assert.Equal(new Vector2(2560, 100), Assert.IsType<CustomTerrain>(terrain[3]).extents);
+            Assert.Equal(new Vector2(20, 620), terrain[4].extents);
             Assert.Equal(new Vector2(96, 20), session.Get<List<Step>>("gameSteps")[0].extents);
             Switch pad = Assert.Single(session.Get<List<Switch>>("gameSwitches"));
             Assert.Equal(new Vector2(860, 440), Assert.Single(pad.terrainList).mEndPos);
@@ -80,8 +81,9 @@ namespace Calrevel.Tests
 
             Rig.Call(session.game, "LoadLevelFromFile", "boss0.txt");
             Assert.Equal(3840, session.Get<float>("greatestX"));
-            Assert.Equal(new Vector2(2560, 628), terrain[4].pos);
-            Assert.Equal(7, terrain.Count);
+            Assert.Equal(new Vector2(2560, 628), terrain[5].pos);
+            Assert.Equal(new Vector2(2800, 520), terrain[8].pos);
+            Assert.Equal(9, terrain.Count);
         }
     }
 }
