@@ -48,6 +48,7 @@ namespace Calrevel
         void CheckRectangleCollisions()
         {
             bool isColliding = false;
+            groundContact = false;
 
             foreach (TerrainRectangle T in terrainRects)
             {

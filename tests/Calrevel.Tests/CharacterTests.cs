@@ -63,6 +63,8 @@ namespace Calrevel.Tests
         public void HookCatchesSwingsAndFlingsTheMan()
         {
             Rig rig = new Rig(new Vector2(376, 450), new Vector2(2000, 0));
+            rig.Step(Rig.Pad(Buttons.RightTrigger), none);
+            Assert.False(rig.man.hookFound);
             rig.man.gameHooks.Add(new Vector2(480, 320));
 
             rig.Step(Rig.Pad(Buttons.RightTrigger), none, 10);

@@ -125,6 +125,8 @@ namespace Calrevel.Tests
             session.Press(1, Buttons.DPadDown);
             session.Press(1, Buttons.DPadDown);
             Assert.Equal("Exit to Main Menu", Items("gameMenus", "gameMenuScreen")[session.Get<int>("gameMenuItem")].optionText);
+            //with the save device taken out, the menu still opens
+            Rig.Call(session.game, "onDeviceDisconnected", null, new EasyStorage.SaveDeviceEventArgs());
             session.Press(1, Buttons.A);
             Assert.Equal("Menus", session.State);
             Assert.False(session.Get<bool>("gameMenuMode"));

@@ -97,6 +97,13 @@ namespace Calrevel.Tests
             Assert.Equal(15, session.Get<int>("screenNumber"));
             Assert.Equal(25600, session.Get<float>("greatestX"));
             Assert.Equal(new[] { "19320", "620" }, File.ReadAllLines(GameSession.SaveFile));
+
+            //the save device taken out: nothing is saved until another is chosen
+            Rig.Call(session.game, "onDeviceDisconnected", null, new EasyStorage.SaveDeviceEventArgs());
+            Place(1500, 1540);
+            session.Frames(3);
+            Assert.Same(point, session.Man.currentContinuePoint);
+            Assert.Equal(new[] { "19320", "620" }, File.ReadAllLines(GameSession.SaveFile));
         }
 
         [Fact]

@@ -62,6 +62,7 @@ namespace Calrevel
         {
             //instantiate and define event handlers
             EasyStorage.SharedSaveDevice saveDevice = new EasyStorage.SharedSaveDevice();
+            Components.Remove(this.saveDevice as IGameComponent);
             Components.Add(saveDevice);
             this.saveDevice = saveDevice;
             saveDevice.DeviceSelectorCanceled += (s, e) => e.Response = SaveDeviceEventResponse.Force;
@@ -89,7 +90,7 @@ namespace Calrevel
         public bool saveGame(int x, int y)
     {
         //Start an asynchronous save with our callback function.
-        if (saveDevice.IsReady)
+        if (saveDevice != null && saveDevice.IsReady)
         {
             saveDevice.SaveAsync(containerName, saveFileName, delegate(Stream stream)
                 {
@@ -107,7 +108,7 @@ namespace Calrevel
 
         public bool loadGame()
     {
-        if (saveDevice.IsReady)
+        if (saveDevice != null && saveDevice.IsReady)
         {
             // Make sure the file is there
             if (saveDevice.FileExists(containerName, saveFileName))
@@ -568,7 +569,8 @@ namespace Calrevel
 
             //width of this screen
             greatestX += float.Parse(reader.ReadLine());
-            foreach (HookSwitch s in gameHookSwitches)
+            reader.Close();
+            foreach (HookSwitch s in gameHookSwitches.Skip(hookSwitchOffset))
             {
                 gameMan.gameHooks.Add(s.mHookPos);
             }
@@ -1422,6 +1424,7 @@ namespace Calrevel
                 {
                     k++;
                     gameRectangles.Remove(gameRectangles[q]);
+                    q--;
                 }
             }
             gameRectangles.Add(new CustomTerrain(new Vector2(0, -50), new Vector2(70000, 50), null));
@@ -1467,7 +1470,7 @@ namespace Calrevel
             {
                 if (womanFallPlaying == false)
                 {
-                    manScream.Play(fxVolume / MUSIC_MAX, 0.5f, 0.5f);
+                    womanScream.Play(fxVolume / MUSIC_MAX, 0.5f, 0.5f);
                     womanFallPlaying = true;
                 }
             }
@@ -1862,7 +1865,7 @@ namespace Calrevel
             gameWoman.vibrationFX.Update(gameTime);
             if (!saveFileCheck)
             {
-                if (saveDevice.IsReady)
+                if (saveDevice != null && saveDevice.IsReady)
                 {
                     if (saveDevice.FileExists(containerName, saveFileName))
                     {
@@ -1873,10 +1876,10 @@ namespace Calrevel
                         currentMenuItem = 1;
                     }
                     saveFileCheck = true;
+                    musicVolume = 9.0f;
                 }
 
                 mainMenus[0].items[0].selected = false;
-                musicVolume = 9.0f;
             }
             if (musicPlaying == false)
             {

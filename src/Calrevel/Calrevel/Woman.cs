@@ -142,10 +142,10 @@ namespace Calrevel
 
         void CheckContinePoints()
         {
-            bool manInZone = false;
-            bool womanInZone = false;
             foreach (ContinuePoint point in continuePoints)
             {
+                bool manInZone = false;
+                bool womanInZone = false;
                 foreach (BoundingBox edge in edges)
                 {
                     BoundingBox Edge = (BoundingBox)edge;

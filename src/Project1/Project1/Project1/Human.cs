@@ -73,6 +73,7 @@ namespace Calrevel
             acc = Vector2.Zero;
             posRect = new Rectangle((int)pos.X, (int)pos.Y, 48, 48);
             UpdatePosRect();
+            pinching = 8f;
             edges = new List<BoundingBox>();
             edges.Add(new BoundingBox(new Vector3(pos.X + pinching, pos.Y, 0), new Vector3(pos.X + extents.X - pinching, pos.Y + 10, 0)));//top
             edges.Add(new BoundingBox(new Vector3(pos.X + extents.X - 10 - pinching, pos.Y, 0), new Vector3(pos.X + extents.X - pinching, pos.Y + extents.Y, 0)));//right
@@ -100,7 +101,6 @@ namespace Calrevel
             friction = 0.997f;
             groundContact = false;
             prevGroundContact = false;
-            pinching = 8f;
             topTop = false;
             topRight = false;
             topBottom = false;
@@ -225,7 +225,7 @@ namespace Calrevel
 
 
             //if there is absolutely no input
-            if (gpState.ThumbSticks.Left.X == 0 && gpState.IsButtonUp(Buttons.DPadRight) && gpState.IsButtonUp(Buttons.DPadLeft) && groundContact)
+            if (gpState.ThumbSticks.Left.X == 0 && gpState.IsButtonUp(Buttons.DPadRight) && gpState.IsButtonUp(Buttons.DPadLeft) && kbstate.IsKeyUp(Keys.Right) && kbstate.IsKeyUp(Keys.Left) && groundContact)
             {
                 if (Math.Abs(vel.X) > 0.01)
                 {

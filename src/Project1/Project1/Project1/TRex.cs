@@ -107,6 +107,7 @@ namespace Calrevel
 
         public void Reset()
         {
+            pos = resetPos;
             count = 0;
             roar = true;
             moveRight = false;

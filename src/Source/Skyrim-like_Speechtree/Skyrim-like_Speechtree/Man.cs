@@ -175,7 +175,7 @@ namespace Calrevel
             if (gpState.IsButtonDown(Buttons.RightTrigger) && (hookFound == false))
             {
                 currentHookIndex = FindCurrentHookIndex();
-                float distance = 0;
+                float distance = float.MaxValue;
                 if (gameHooks.Count > 0)
                     distance = Vector2.Distance(pos + toCenter, gameHooks[currentHookIndex]);
                 
@@ -262,7 +262,7 @@ namespace Calrevel
                     //Carry Ending
                     if (beingCarried == false) //controled by other
                     {
-                        if (hookFound == true)
+                        if (hookFound == true && deadStop == true)
                             woman.vel = GetReleaseVelocity();
                         else
                         {
@@ -362,8 +362,8 @@ namespace Calrevel
             if (gameHooks.Count > 0) //not sure why this would be zero, must be initialized but
                 //after first show up it is fine, Save event?
             {
-                h = Vector2.Distance(pos, gameHooks[currentHookIndex]);
-                forceDirection = gameHooks[currentHookIndex] - pos;
+                h = Vector2.Distance(pos + toCenter, gameHooks[currentHookIndex]);
+                forceDirection = gameHooks[currentHookIndex] - (pos + toCenter);
                 forceDirection.Normalize();
             }
             //Determine if the rope is taught is so create the dead stop.
@@ -372,8 +372,7 @@ namespace Calrevel
                 float PMPinverse = humanGravity / forceDirection.Y;
                 if (deadStop == false)
                 {
-                    vel = Vector2.Zero;
-                    pos = gameHooks[currentHookIndex] - forceDirection * (ropeRestLength);
+                    pos = gameHooks[currentHookIndex] - forceDirection * (ropeRestLength) - toCenter;
                     if ((pos.Y + toCenter.Y) > gameHooks[currentHookIndex].Y)
                     {
                         deadStop = true; 
@@ -389,6 +388,7 @@ namespace Calrevel
                             Math.Abs(Vector2.Dot(vel, forceDirection));//extra speed carryover
                         omega = .003;
                     }
+                    vel = Vector2.Zero;
                 }
             }
             if (deadStop == true)
