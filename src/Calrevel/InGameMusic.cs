@@ -58,6 +58,8 @@ namespace Calrevel
 	    public void setForest()
 	    {
 		    currentSongList = forestSongs;
+            MediaPlayer.Stop();
+            playing = false;
             currentSongIndex= 0;
 	    }
 
