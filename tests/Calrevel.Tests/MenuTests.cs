@@ -119,6 +119,13 @@ namespace Calrevel.Tests
         public void InGameMenuExitsToTheMainMenu()
         {
             session.ToPlay();
+            //Escape opens and closes the menu, and does not quit
+            session.Key(Keys.Escape);
+            Assert.True(session.Get<bool>("gameMenuMode"));
+            session.Key(Keys.Escape);
+            Assert.False(session.Get<bool>("gameMenuMode"));
+            Assert.False(session.TakeExit());
+
             session.Press(1, Buttons.Start);
             Assert.True(session.Get<bool>("gameMenuMode"));
 

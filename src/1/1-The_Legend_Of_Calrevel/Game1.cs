@@ -736,7 +736,8 @@ namespace Calrevel
                 if (debugMode) debugMode = false;
                 else debugMode = true;
             }
-            if (Keyboard.GetState().IsKeyDown(Keys.Escape)) this.Exit();
+            //in play, Escape toggles the in-game menu instead
+            if (Keyboard.GetState().IsKeyDown(Keys.Escape) && !((gameState == Gamestate.Playing && introVideoPlayed) || gameState == Gamestate.Boss)) this.Exit();
             if (kbState.IsKeyDown(Keys.R)) this.Initialize();
 
             if (gameState == Gamestate.Initialising) gameInitialising(gameTime);
